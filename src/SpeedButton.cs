@@ -50,11 +50,11 @@ public class SpeedButton : MonoBehaviour
 	
 	public void SetNormalSprite()
 	{
-		sprite.sprite2D = pressed;
+		sprite.sprite2D = normal;
 	}
 	
 	public void SetPressed()
 	{
-		sprite.sprite2D = normal;
+		sprite.sprite2D = pressed;
 	}
 }
