@@ -21,8 +21,8 @@ while(line != null && !Engine.quit)
 		menu.animation_2_Price.gameObject, menu.animation_3_Price.gameObject };
 	Console.WriteLine(Engine.quit ? "quit" : "shown: " + string.Join(" ", shown.Where(g => g.active).Select(g => g.name))
 		+ " | x: " + menu.transform.localPosition.x.ToString("0.0") + " | audio: " + (menu.audio.isPlaying ? menu.audio.clip.name : "off")
-		+ " | scroll: " + menu.scrollBar.value.ToString("0.000") + " | red:" + string.Concat(new[] { "Slide1", "Slide2", "Slide3" }
-		.Where(n => GameObject.Find(n) && GameObject.Find(n).GetComponent<SpriteRenderer>().color.Equals(Color.red)).Select(n => " " + n)));
+		+ " | scroll: " + menu.scrollBar.value.ToString("0.000") + " | red:" + string.Concat(new[] { "Slide1", "Slide2", "Slide3" }.Select(GameObject.Find)
+		.Where(s => s && s.GetComponent<SpriteRenderer>().color.Equals(Color.red)).Select(s => " " + s.name)));
 	GameObject anim = Animations.anim;
 	if(menu.animation_Show.active)
 		Console.WriteLine(anim.name + " speed " + anim.animation[anim.name].speed + " time " + anim.animation[anim.name].time.ToString("0.00")
