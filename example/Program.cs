@@ -8,14 +8,11 @@ string line = "";
 while(line != null && !Engine.quit)
 {
 	string[] words = (line + "  ").Split(' ');
-	float seconds = 2;
 	if(words[0] == "key")
 		Engine.Press(Enum.Parse<KeyCode>(words[1]));
-	else if(words[0] == "wait")
-		seconds += float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
 	else if(line != "")
 		GameObject.Find(words[0])?.SendMessage(words[1], words[2]);
-	for(float end = Time.time + seconds; Time.time < end && !Engine.quit; )
+	for(float end = Time.time + 2; Time.time < end && !Engine.quit; )
 		Engine.Frame();
 	GameObject[] shown = { menu.mainMenu, menu.howWorks, menu.slides, menu.slides_Show, menu.animationMenu, menu.animation_Show,
 		menu.animation_2_Price.gameObject, menu.animation_3_Price.gameObject };

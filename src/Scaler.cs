@@ -64,7 +64,7 @@ public class Scaler : MonoBehaviour
       if(background)
       {
          transform.localScale = new Vector3(transform.localScale.x * value, transform.localScale.y, transform.localScale.z);
-         transform.position = new Vector3(transform.position.x * value, transform.position.y);
+         transform.position = new Vector3(transform.position.x * value, transform.position.y, transform.position.z);
       }
       
       else if(both)

@@ -38,7 +38,7 @@ public class SpeedButton : MonoBehaviour
 		}
 		
 		press = true;
-		Animations.anim.animation[Animations.anim.name].speed = (float)System.Convert.ToDouble(name);
+		Animations.anim.animation[Animations.anim.name].speed = (float)System.Convert.ToDouble(name, System.Globalization.CultureInfo.InvariantCulture);
 		SetPressed();
 		
 		foreach(SpeedButton other in others)

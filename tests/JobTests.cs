@@ -163,8 +163,11 @@ public class JobTests
 		Send("2", "OnClick");
 		Assert.Equal(2, State.speed);
 		Assert.Equal("normal normal pressed", sprites());
+		System.Globalization.CultureInfo.CurrentCulture = new("de");
+		Send("0.5", "OnClick");
+		Assert.Equal(0.5, State.speed);
 		State.speed = 1;
-		Send("2", "OnClick");
+		Send("0.5", "OnClick");
 		Assert.Equal(1, State.speed);
 	}
 
