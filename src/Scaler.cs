@@ -34,20 +34,20 @@ public class Scaler : MonoBehaviour
 
    void Scale()
    {
-      float kwGameWidth = edithorWidth / edithorHeight;
-      float kwScreenResolutionWidth = (float)Screen.width / (float)Screen.height;
+      float gameAspect = edithorWidth / edithorHeight;
+      float screenAspect = (float)Screen.width / Screen.height;
       
-      if (kwGameWidth < kwScreenResolutionWidth)
+      if (gameAspect < screenAspect)
       {
          f = 1;
       }
 
       else
       {
-         f = (kwScreenResolutionWidth / kwGameWidth);
+         f = (screenAspect / gameAspect);
       }
       
-      float value = (kwScreenResolutionWidth / kwGameWidth);      
+      float value = (screenAspect / gameAspect);      
       scale = value;
       
       if(panelProblem)
@@ -56,8 +56,6 @@ public class Scaler : MonoBehaviour
          wantedWidget.width = (int)(wantedWidget.width * f);
          wantedWidget.height = (int)(wantedWidget.height * f);
          transform.localPosition = new Vector3(transform.localPosition.x * f, transform.localPosition.y);
-         
-         UIPanel panel = GetComponent<UIPanel>();
          enabled = false;
       }
       

@@ -13,8 +13,6 @@ public class UI2DSprite : UIWidget
 	public Sprite sprite2D;
 }
 
-public class UIPanel : MonoBehaviour { }
-
 public class UIScrollBar : MonoBehaviour
 {
 	float position;
