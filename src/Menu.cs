@@ -236,11 +236,11 @@ public class Menu : MonoBehaviour
 		whatToHide.SetActive(false);
 	}
 	
-	IEnumerator Move(bool right, GameObject whatToHide, GameObject whatToSHow, float rightValue = 0, float leftValue = -800)
+	IEnumerator Move(bool right, GameObject whatToHide, GameObject whatToShow, float rightValue = 0, float leftValue = -800)
 	{
-		if(whatToSHow)
+		if(whatToShow)
 		{
-			whatToSHow.SetActive(true);
+			whatToShow.SetActive(true);
 		}
 		
 		Vector3 to = new Vector3(right ? (rightValue * Scaler.scale) : (leftValue * Scaler.scale), 0, 0);
