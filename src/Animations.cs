@@ -28,9 +28,9 @@ public class Animations : MonoBehaviour
 		anim.animation[anim.name].speed = 0.5f;
 	}
 	
-	void OnPress(bool isOver)
+	void OnPress(bool isPressed)
 	{
-		if(isOver)
+		if(isPressed)
 		{
 			audio.Play();
 			time = animations[index].animation[animations[index].name].time;

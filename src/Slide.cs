@@ -8,7 +8,7 @@ public class Slide : MonoBehaviour
 	public AudioController audioController;
 
 	private float time;
-	private bool hover;
+	private bool held;
 	
 	void Start () 
 	{
@@ -17,7 +17,7 @@ public class Slide : MonoBehaviour
 	
 	void Update () 
 	{
-		if(hover && Time.time - time > 0.5f)
+		if(held && Time.time - time > 0.5f)
 		{
 			spriteRenderer.color = Color.red;
 		}
@@ -33,17 +33,17 @@ public class Slide : MonoBehaviour
 		Debug.Log("Over " + name);
 	}
 	
-	void OnPress(bool isOver)
+	void OnPress(bool isPressed)
 	{
-		if(isOver)
+		if(isPressed)
 		{
 			time = Time.time;
-			hover = true;
+			held = true;
 		}
 		
 		else
 		{
-			hover = false;
+			held = false;
 			time = 0;
 			spriteRenderer.color = color;
 		}
